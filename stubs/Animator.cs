@@ -86,11 +86,13 @@ namespace UnityEngine
         /// </summary>
         internal void Step()
         {
-            var transition = controller?.transitions.FirstOrDefault(t => (t.from == stateName || t.from == null) && triggers.Contains(t.trigger));
-            if (transition?.to != null)
+            foreach (var transition in controller?.transitions ?? new List<(string, int, string)>())
             {
-                triggers.Remove(transition.Value.trigger);
-                stateName = transition.Value.to;
+                if ((transition.from == stateName || transition.from == null) && triggers.Remove(transition.trigger))
+                {
+                    stateName = transition.to;
+                    return;
+                }
             }
         }
 

@@ -79,7 +79,7 @@ namespace UnityEngine
             loading = true;
             scenes[buildIndex]();
             loading = false;
-            Activate(Scene().SelectMany(obj => obj.components.OfType<MonoBehaviour>()).ToList());
+            Activate(Scripts());
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace UnityEngine
         {
             frame++;
             time += Time.deltaTime;
-            List<MonoBehaviour> scripts = Scene().SelectMany(obj => obj.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> scripts = Scripts();
             foreach (MonoBehaviour script in scripts.Where(script => Active(script) && !script.started))
             {
                 script.started = true;
@@ -122,7 +122,7 @@ namespace UnityEngine
                 {
                     routines.Remove(routine);
                 }
-                else if (routine.frame < frame && time >= routine.resumeAt && routines.Contains(routine))
+                else if (routine.frame < frame && time >= routine.resumeAt)
                 {
                     Step(routine);
                 }
@@ -150,6 +150,8 @@ namespace UnityEngine
         }
 
         internal static IEnumerable<GameObject> Scene() => roots.Where(obj => obj.activeSelf).SelectMany(obj => obj.Tree());
+
+        static List<MonoBehaviour> Scripts() => roots.Where(obj => obj.activeSelf).SelectMany(obj => obj.Scripts()).ToList();
 
         static bool Active(MonoBehaviour script) => !script.destroyed && script.gameObject.activeInHierarchy;
 
