@@ -86,7 +86,11 @@ namespace UnityEngine
         /// </summary>
         internal void Step()
         {
-            foreach (var transition in controller?.transitions ?? new List<(string, int, string)>())
+            if (controller == null)
+            {
+                return;
+            }
+            foreach (var transition in controller.transitions)
             {
                 if ((transition.from == stateName || transition.from == null) && triggers.Remove(transition.trigger))
                 {
