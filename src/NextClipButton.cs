@@ -79,17 +79,16 @@ public class NextClipButton : MonoBehaviour
         // behind the black screen.
         if (condition == 4)
         {
-
-            isControllerChange = false;
-            //dim처리
-            dimdimage.SetActive(true);
-            // Starts from fully transparent black so dimd chooses the fade-in branch.
-            dimdimage.GetComponent<RawImage>().color = Color.black;
-            Color newColor = dimdimage.GetComponent<RawImage>().color;
-            newColor.a = 0f;
-            dimdimage.GetComponent<RawImage>().color = newColor;
             if (isDimd == false)
             {
+                isControllerChange = false;
+                //dim처리
+                dimdimage.SetActive(true);
+                // Starts from fully transparent black so dimd chooses the fade-in branch.
+                dimdimage.GetComponent<RawImage>().color = Color.black;
+                Color newColor = dimdimage.GetComponent<RawImage>().color;
+                newColor.a = 0f;
+                dimdimage.GetComponent<RawImage>().color = newColor;
                 isDimd = true;
                 StartCoroutine(dimd());
             }

@@ -79,12 +79,13 @@ public class ViewerTests
     }
 
     [Fact]
-    public void AControllerChangesBehindTheFadeIgnoresASecondClickAndSetsTheTapStep()
+    public void AControllerChangesBehindTheFadeIgnoresASecondClickOrANextAndSetsTheTapStep()
     {
         Viewer.Start();
         Assert.DoesNotContain("dim=off", Play("click ControllerB"));
         Assert.Matches("controller=B state=1 .* dim=off", Play("click ControllerC", "wait 2"));
         Assert.Contains("speed=1.050", Play("click Clip3-1", "tap"));
+        Assert.Matches("controller=C state=1 .* dim=off", Play("click Clip5", "click ControllerC", "click Next", "wait 2"));
     }
 
     [Fact]
