@@ -9,8 +9,8 @@ using UnityEngine.EventSystems;
 public class PanelClickSC : MonoBehaviour
 {
 
-    GameObject go;
-    GameObject go1;
+    GameObject loveSlider;
+    GameObject control;
     int clickCount = 0;
     const float clickMax = 20;
     float t;
@@ -27,9 +27,9 @@ public class PanelClickSC : MonoBehaviour
         {
             image.color = Color.gray; 
         }
-        go = GameObject.Find("LoveSlider");
+        loveSlider = GameObject.Find("LoveSlider");
 
-        go1 = GameObject.Find("Control");
+        control = GameObject.Find("Control");
         clickCountInit();
     }
 
@@ -164,7 +164,7 @@ public class PanelClickSC : MonoBehaviour
     void clickPanel()
     {
         clickCount++;//누적
-        if (clickCount > 20)//초과하면 특수터치버튼
+        if (clickCount > clickMax)//초과하면 특수터치버튼
         {
 
             Debug.Log("단계상승");
@@ -184,13 +184,13 @@ public class PanelClickSC : MonoBehaviour
                 animator.ResetTrigger("st" + i);
             }
             animator.ResetTrigger("st3-1");
-            go1.GetComponent<NextClipButton>().SelectClipButtonClick("4");
+            control.GetComponent<NextClipButton>().SelectClipButtonClick("4");
             clickCountInit();
 
 
         }
         // After a jump the count is zero, so speed returns to base.
-        go1.GetComponent<NextClipButton>().AniClipSpeedUp(clickCount);
+        control.GetComponent<NextClipButton>().AniClipSpeedUp(clickCount);
     }
 
     void InitSlide()
@@ -199,16 +199,16 @@ public class PanelClickSC : MonoBehaviour
     }
     void NextClip()
     {
-        go1.GetComponent<NextClipButton>().NextClipButtonClick();
+        control.GetComponent<NextClipButton>().NextClipButtonClick();
         // Advancing resets the counter, so speed falls back to base for the new clip.
         clickCountInit();
-        go1.GetComponent<NextClipButton>().AniClipSpeedUp(clickCount);
+        control.GetComponent<NextClipButton>().AniClipSpeedUp(clickCount);
     }
 
     public void CountReset()
     {
         clickCountInit();
-        go1.GetComponent<NextClipButton>().AniClipSpeedUp(clickCount);
+        control.GetComponent<NextClipButton>().AniClipSpeedUp(clickCount);
         InitSlide();
     }
 
