@@ -17,13 +17,13 @@ public class lvSliderSC : MonoBehaviour
     }
 
     /// <summary>
-    /// Eases the fill toward amount/amount2, e.g. 10/20 gives 0.5, moving a quarter of the gap per
-    /// second times frame time.
+    /// Eases the fill toward amount/maxAmount, e.g. 10/20 gives 0.5; each frame closes a share of the
+    /// gap four times the frame time.
     /// </summary>
-    public IEnumerator ChangeAmount(float amount, float amount2)
+    public IEnumerator ChangeAmount(float amount, float maxAmount)
     {
 
-        float newFill = amount / amount2;
+        float newFill = amount / maxAmount;
         float follow = image.fillAmount;
 
         // The threshold must stay above zero: the lerp approaches the target but never reaches it,
