@@ -19,7 +19,6 @@ public class AnimationControllerChange : MonoBehaviour
         // has not finished.
         if(!nextClipButton.getIsDimd())
         {
-            NextClipButton nextClipButton = GameObject.Find("Control").GetComponent<NextClipButton>();
             // Only 0, 1 and 2 set a clip; any other number keeps the current clip but is still
             // passed on as a controller index.
             switch (num)
