@@ -99,8 +99,7 @@ public class NextClipButton : MonoBehaviour
         {
             // Trigger names are "tr" plus condition, e.g. state "2" gives condition 1 and fires
             // "tr1".
-            int hash0 = Animator.StringToHash("tr" + condition);
-            ani.SetTrigger(hash0);
+            ani.SetTrigger(Animator.StringToHash("tr" + condition));
         }
         GameObject.Find("PlaySceneBgPanel").GetComponent<PanelClickSC>().clickCountInit();
         AniClipSpeedUp();
@@ -150,8 +149,7 @@ public class NextClipButton : MonoBehaviour
     {
         if (condition == 4)
         {
-            int hash0 = Animator.StringToHash("tr" + condition);
-            ani.SetTrigger(hash0);
+            ani.SetTrigger(Animator.StringToHash("tr" + condition));
         }
         if (isControllerChange)
         {
@@ -232,9 +230,8 @@ public class NextClipButton : MonoBehaviour
             ani = GameObject.Find("Character").GetComponentInChildren<Animator>();//"Character"찾아 Animator클래스를 찾는다 이게 control에서 control의 기능을 한다.
         }
 
-        int hash0 = Animator.StringToHash("st" + num);
         aniResetTrigger();
-        ani.SetTrigger(hash0);
+        ani.SetTrigger(Animator.StringToHash("st" + num));
 
         if (num.Equals("3-1"))
         {
