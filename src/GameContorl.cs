@@ -81,12 +81,12 @@ public class GameContorl : MonoBehaviour
     /// </summary>
     public void CharacterAddButtonClick(int cn)//UI버튼 클릭시 캐릭터 추가하는 
     {
-        GameObject character = GameObject.Find("Control");
+        GameObject control = GameObject.Find("Control");
         GameObject[] objs = Resources.LoadAll<GameObject>("Characters");
         if (objs != null)
         {
             // Only one character at a time; a second tap while one is shown just logs.
-            if (character.transform.childCount < 1)
+            if (control.transform.childCount < 1)
             {
                 bool flag = false;
                 for (int n = 0; n < objs.Length; ++n)//캐릭터 배열의 길이만큼
@@ -95,10 +95,10 @@ public class GameContorl : MonoBehaviour
                         {
                             GameObject obj = Instantiate(objs[n]);
                             obj.transform.name = "Character";
-                            obj.transform.SetParent(character.transform);
+                            obj.transform.SetParent(control.transform);
                             // Resets the freshly spawned animator to base speed for the current
                             // clip profile.
-                            character.GetComponentInChildren<NextClipButton>().AniClipSpeedUp();
+                            control.GetComponentInChildren<NextClipButton>().AniClipSpeedUp();
                             obj.transform.GetChild(0).gameObject.AddComponent<soundScript>();
                             flag = true;
                         }

@@ -56,11 +56,11 @@ public class PanelChange : MonoBehaviour
 
         // On start, spawns the character prefab named "0" and goes straight to the play canvases,
         // same as picking the first thumbnail.
-        GameObject character = GameObject.Find("Control");
+        GameObject control = GameObject.Find("Control");
         GameObject[] objs = Resources.LoadAll<GameObject>("Characters");
         if (objs != null)
         {
-            if (character.transform.childCount < 1)
+            if (control.transform.childCount < 1)
             {
                 bool flag = false;
                 for (int n = 0; n < objs.Length; ++n)//캐릭터 배열의 길이만큼
@@ -69,8 +69,8 @@ public class PanelChange : MonoBehaviour
                     {
                         GameObject obj = Instantiate(objs[n]);
                         obj.transform.name = "Character";
-                        obj.transform.SetParent(character.transform);
-                        character.GetComponentInChildren<NextClipButton>().AniClipSpeedUp();
+                        obj.transform.SetParent(control.transform);
+                        control.GetComponentInChildren<NextClipButton>().AniClipSpeedUp();
                         obj.transform.GetChild(0).gameObject.AddComponent<soundScript>();
                         flag = true;
                     }
