@@ -55,9 +55,9 @@ public class GameContorl : MonoBehaviour
                             obj.GetComponent<RectTransform>().localScale = Vector3.one;//생성한 UI 버튼을 캔버스에 맞게 크기를 비율에 맞게 만들어줌
                             // Copies j so each listener keeps its own index instead of sharing the
                             // loop variable.
-                            int temp = j;
+                            int index = j;
                             //UI버튼 클릭시 캐릭터 추가하는 이벤트
-                            obj.transform.GetComponent<Button>().onClick.AddListener(delegate { this.gameObject.GetComponent<GameContorl>().CharacterAddButtonClick(temp); });
+                            obj.transform.GetComponent<Button>().onClick.AddListener(delegate { this.gameObject.GetComponent<GameContorl>().CharacterAddButtonClick(index); });
                             obj.GetComponent<Image>().sprite = sprites[j];
                         }
                     }

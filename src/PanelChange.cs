@@ -65,7 +65,7 @@ public class PanelChange : MonoBehaviour
                 bool flag = false;
                 for (int n = 0; n < objs.Length; ++n)//캐릭터 배열의 길이만큼
                 {
-                    if (objs[n].name =="" + 0)//이름이 0인놈만
+                    if (objs[n].name == "0")//이름이 0인놈만
                     {
                         GameObject obj = Instantiate(objs[n]);
                         obj.transform.name = "Character";
